@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Thin or thick edge detection.
+/// </summary>
+[Serializable]
+public enum EdgeDetectMode
+{
+    Thin,
+    Thick,
+}

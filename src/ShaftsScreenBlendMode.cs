@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// How the shafts result is combined with the image.
+/// </summary>
+[Serializable]
+public enum ShaftsScreenBlendMode
+{
+    Screen,
+    Add,
+}
