@@ -204,6 +204,26 @@ public virtual void setRpm (float frpm) {
 	
 }
 
+public virtual void moveToWaypoint () {
+	
+	// Builds accel as the gas pedal does in gear 1, and lets go of it while braking.
+	if(brake) {
+		accel = 0;
+	}
+	else if(rpm <= 40 + maxForwardAccel*30) {
+		if(accel < maxForwardAccel)
+			accel += forwardAccel*Time.deltaTime*60;
+		if(accel < minForwardAccel)
+			accel = minForwardAccel;
+		if(accel > maxForwardAccel && rpm >= 40 + maxForwardAccel*30)
+			accel = maxForwardAccel;
+	}
+	
+	SendMessage("setBrake", brake, SendMessageOptions.DontRequireReceiver);
+	SendMessage("setAccel", accel, SendMessageOptions.DontRequireReceiver);
+	
+}
+
 public virtual void aiMove () {
 	
 	

@@ -177,6 +177,11 @@ public partial class GameManager : MonoBehaviour {
 		root.SendMessage("setAccel", accel, SendMessageOptions.DontRequireReceiver);
 	}
 	
+	public void setBrake (bool brake) {
+		// Not gated: crash and completion call it after setting their flags.
+		root.SendMessage("setBrake", brake, SendMessageOptions.DontRequireReceiver);
+	}
+	
 	public void gearUp () {
 		if(timeIsUp || levelCompleted || crashed || settingsActive)
 			return;
