@@ -101,7 +101,7 @@ namespace UnityEngine
 		static float Wrap(float angle)
 		{
 			angle %= 360;
-			if(angle < 0)
+			if(angle <= 0)
 				angle += 360;
 			// Rounding noise just below a full turn reads as 0, as the engine does.
 			return angle > 359.9999f ? 0 : angle;
