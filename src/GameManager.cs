@@ -30,6 +30,13 @@ public partial class GameManager : MonoBehaviour {
 	
 	int camType = 0; //0=CarCam, 1=FreeCam
 	
+	public void Start () {
+		root = (Transform)Instantiate(vehicles[LevelManager.selectedVehicleIndex], startPoint.position, startPoint.rotation);
+		startTime = Time.time;
+		timeLeft = levelTime;
+		hideWaypoints();
+	}
+	
 	public void  hideWaypoints (){
 		GameObject waypoints = GameObject.FindGameObjectWithTag("Waypoints");
 		if(waypoints != null){

@@ -54,14 +54,14 @@ public class Gear : MonoBehaviour {
 			gear = 0;
 			gearForward.enabled = false;
     		gearBackward.enabled = true;
-    		GameObject.FindWithTag("GameManager").SendMessage("gearBackward");
+    		GameObject.FindWithTag("GameManager").SendMessage("gearDown");
 			
 			nextGearTime = Time.time + 0.5f;
 		} else if(gearBackward.enabled && gearBackward.HitTest(Input.mousePosition)) {
 			gear = 1;
     		gearForward.enabled = true;
     		gearBackward.enabled = false;
-			GameObject.FindWithTag("GameManager").SendMessage("gearForward");
+			GameObject.FindWithTag("GameManager").SendMessage("gearUp");
 			
 			nextGearTime = Time.time + 0.5f;
 		}
@@ -81,7 +81,7 @@ public class Gear : MonoBehaviour {
 				gear = 0;
 				gearForward.enabled = false;
 	    		gearBackward.enabled = true;
-	    		GameObject.FindWithTag("GameManager").SendMessage("gearBackward");
+	    		GameObject.FindWithTag("GameManager").SendMessage("gearDown");
 	    		// Without continue, the same touch would meet the backward test right after and
 	    		// switch the gear straight back.
 	    		continue;
@@ -91,7 +91,7 @@ public class Gear : MonoBehaviour {
 				gear = 1;
 	    		gearForward.enabled = true;
 	    		gearBackward.enabled = false;
-				GameObject.FindWithTag("GameManager").SendMessage("gearForward");
+				GameObject.FindWithTag("GameManager").SendMessage("gearUp");
 			}
 		}
 	}

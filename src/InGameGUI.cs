@@ -278,6 +278,19 @@ public class InGameGUI : MonoBehaviour{
 			GetComponent<GameManager>().setCamType(camType);
 		}		
 		
+		//settings
+		GUI.skin = settingsSkin;
+		if(GUI.Button(new Rect(Screen.width - (GUIManager.width+10)*2,10,GUIManager.width,GUIManager.height),"")){
+			// nextSettingsTime keeps one press from opening and closing the panel at once.
+			if(nextSettingsTime <= Time.time){
+				settingsActive = !settingsActive;
+				GetComponent<GameManager>().setSettingsActive(settingsActive);
+				Camera.main.SendMessage("setSettingsActive", settingsActive, SendMessageOptions.DontRequireReceiver);
+				GameObject.FindGameObjectWithTag("SteeringWheel").SendMessage("setSettingsActive", settingsActive, SendMessageOptions.DontRequireReceiver);
+				nextSettingsTime = Time.time + 0.5f;
+			}
+		}
+		
 		if(settingsActive){
 			GUI.color = new Color(1, 1, 1, 0.8f);
 			GUI.Box(new Rect(Screen.width/2-175,30,350,270),"Settings");

@@ -5,11 +5,10 @@ public class InsideCamera : MonoBehaviour{
     public Camera insideCam;
 
 	public void Start () {
-		Instantiate(insideCam,new Vector3(0.0f,1.0f,0.0f), Quaternion.identity);
+		Camera inCam = (Camera)Instantiate(insideCam,new Vector3(0.0f,1.0f,0.0f), Quaternion.identity);
 		
 		Camera outCam = Camera.main;
-		// Retags the prefab asset, not the instance Instantiate returns.
-		insideCam.tag = "MainCamera";
+		inCam.tag = "MainCamera";
 		outCam.tag = "";
 	}
 	
