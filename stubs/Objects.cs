@@ -76,7 +76,7 @@ namespace UnityEngine
 			{
 				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if(f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField))))
+					if(f.IsDefined(typeof(NonSerializedAttribute)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField))))
 						continue;
 					object value = f.GetValue(from);
 					Array array = value as Array;
