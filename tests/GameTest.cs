@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Each test starts from an empty engine, the example's scenes and no saved values.</summary>
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
 	protected GameTest()
 	{
@@ -19,6 +19,12 @@ public abstract class GameTest
 		PlayerPrefs.DeleteAll();
 		Scenes.Register();
 		LevelManager.selectedVehicleIndex = 0;
+	}
+
+	/// <summary>No script may fail nor send a message that nothing receives.</summary>
+	public void Dispose()
+	{
+		Assert.DoesNotContain(Engine.log, l => l.StartsWith("Error"));
 	}
 
 	/// <summary>Loads a scene as the program does and runs its first frame.</summary>
