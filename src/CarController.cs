@@ -46,7 +46,7 @@ public class CarController : MonoBehaviour
 		}
 		rigidbody.velocity = transform.forward * speed;
 		// The car turns about y with steer and speed, so it does not turn while stopped.
-		rigidbody.angularVelocity = new Vector3(0, steer * speed * 0.1f, 0);
+		rigidbody.angularVelocity = new Vector3(0, steer * speed * 0.3f, 0);
 		SendMessage("setRpm", speed * 3.6f, SendMessageOptions.DontRequireReceiver);
 	}
 	
