@@ -63,6 +63,7 @@ public class LevelTests : GameTest
 		Engine.Steps(60);
 		Assert.True(game.isTimeisUp());
 		Assert.Equal(0, game.getTimeLeft());
+		Assert.NotNull(Drawn("timeisUpWindow"));
 	}
 
 	[Fact]
@@ -179,8 +180,10 @@ public class LevelTests : GameTest
 	{
 		Load(4);
 		Crash();
+		Engine.Steps(30);
 		Assert.True(game.isCrashed());
 		Assert.True(car.GetComponent<Rigidbody>().freezeRotation);
+		Assert.Equal(0, car.GetComponent<Rigidbody>().velocity.magnitude);
 
 		Load(4);
 		car.position = new Vector3(0, 0, 25);

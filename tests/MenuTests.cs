@@ -130,6 +130,22 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void RowButtonsPageWhenTheLevelsOutgrowTheScreen()
+	{
+		Screen.width = 320;
+		Screen.height = 240;
+		PlayerPrefs.SetInt("lastlevel", 25);
+		Load(2);
+		Assert.NotNull(Drawn("skinEnabled", "12"));
+		Assert.Null(Drawn("skinEnabled", "13"));
+		GUI.Drawn next = Drawn("skinNextLevelRow");
+		Tap(next.rect.x + 5, next.rect.y + 5);
+		Engine.Step();
+		Assert.NotNull(Drawn("skinEnabled", "16"));
+		Assert.Null(Drawn("skinEnabled", "4"));
+	}
+
+	[Fact]
 	public void ALockedLevelStaysPutWhileAnUnlockedOneLoads()
 	{
 		PlayerPrefs.SetInt("lastlevel", 6);
