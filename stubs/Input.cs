@@ -24,7 +24,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -68,7 +67,6 @@ namespace UnityEngine
 		internal static void BeginFrame()
 		{
 			touches = fingers.Select(f => new Touch {
-				fingerId = f.id,
 				position = f.position,
 				phase = f.lifted ? TouchPhase.Ended : f.fresh ? TouchPhase.Began
 					: (f.position - f.last).magnitude > 0 ? TouchPhase.Moved : TouchPhase.Stationary

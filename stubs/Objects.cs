@@ -14,10 +14,6 @@ namespace UnityEngine
 		DontRequireReceiver,
 	}
 
-	/// <summary>Marks a non-public field that Instantiate copies, as the engine's serializer does.</summary>
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
-
 	public class Object
 	{
 		string objectName = "";
@@ -69,15 +65,14 @@ namespace UnityEngine
 			return copy;
 		}
 
-		// Serialized fields are copied; references into the copied hierarchy point at the copies.
+		// Public fields are copied, as the engine serializes them; references into the copied
+		// hierarchy point at the copies.
 		static void CopyFields(Object from, Object to, Dictionary<Object, Object> copies)
 		{
 			for(Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
 			{
-				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 				{
-					if(f.IsDefined(typeof(NonSerializedAttribute)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField))))
-						continue;
 					object value = f.GetValue(from);
 					Array array = value as Array;
 					if(array != null)

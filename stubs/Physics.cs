@@ -51,8 +51,7 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public float distance;
-		public Vector3 point;
+		internal float distance;
 	}
 
 	public static class Physics
@@ -139,7 +138,7 @@ namespace UnityEngine
 					far = Math.Min(far, Math.Max(t1, t2));
 				}
 				if(near <= far && (hitInfo.collider == null || near < hitInfo.distance))
-					hitInfo = new RaycastHit { collider = box, distance = near, point = origin + dir * near };
+					hitInfo = new RaycastHit { collider = box, distance = near };
 			}
 			return hitInfo.collider != null;
 		}
