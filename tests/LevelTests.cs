@@ -304,7 +304,7 @@ public class LevelTests : GameTest
 		Transform barrier2 = GameObject.Find("Barrier2").transform;
 		Engine.Steps(90);
 		Assert.InRange(barrier.eulerAngles.z, 14, 16);
-		Assert.InRange(barrier2.position.y, 0.4f, 0.4f);
+		Assert.Equal(0.4f, barrier2.position.y);
 		Engine.Steps(210);
 		Assert.Equal(90, barrier.eulerAngles.z, 3);
 		Assert.Equal(0, barrier2.position.y);
@@ -317,12 +317,15 @@ public class LevelTests : GameTest
 	{
 		Load(4);
 		Transform barrier = GameObject.Find("Barrier").transform;
+		Transform barrier2 = GameObject.Find("Barrier2").transform;
 		Engine.Steps(60);
 		Crash();
 		float z = barrier.eulerAngles.z;
 		Assert.True(z > 0);
+		Assert.Equal(0.4f, barrier2.position.y);
 		Engine.Steps(300);
 		Assert.Equal(z, barrier.eulerAngles.z);
+		Assert.Equal(0.4f, barrier2.position.y);
 	}
 
 	[Fact]
