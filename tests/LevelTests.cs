@@ -126,7 +126,7 @@ public class LevelTests : GameTest
 
 		// A finger dragged clockwise around the wheel's centre, with the gas held.
 		SteeringWheel wheel = Find<SteeringWheel>("SteeringWheel");
-		Tap(728, 180);
+		Tap(728, 180); // forward again
 		Input.Down(1, 720, 400);
 		Input.Down(2, 120, 260);
 		for(int i = 0; i < 40; i++)
