@@ -284,7 +284,8 @@ public class LevelTests : GameTest
 		Transform traffic = GameObject.Find("TrafficCar").transform;
 		GameObject obstacle = new GameObject("Obstacle");
 		obstacle.transform.position = new Vector3(30, 0, 8);
-		obstacle.AddComponent<BoxCollider>();
+		// As wide as the lane, so the random turns toward the route can't steer the ray past it.
+		obstacle.AddComponent<BoxCollider>().size = new Vector3(6, 2, 1);
 		Engine.Steps(300);
 		float z = traffic.position.z;
 		Assert.InRange(z, 0, 4);
