@@ -69,8 +69,6 @@ namespace UnityEngine
 			BoxCollider[] boxes = Boxes();
 			foreach(Rigidbody body in Engine.Live().Select(g => g.GetComponent<Rigidbody>()).Where(b => b != null).ToArray())
 			{
-				if(body.destroyed)
-					continue;
 				Transform t = body.transform;
 				Vector3 from = t.position;
 				Quaternion turnedFrom = t.rotation;
@@ -80,7 +78,7 @@ namespace UnityEngine
 				BoxCollider mine = body.GetComponent<BoxCollider>();
 				if(mine == null)
 					continue;
-				foreach(BoxCollider other in boxes.Where(b => b.gameObject != body.gameObject && !b.destroyed))
+				foreach(BoxCollider other in boxes.Where(b => b.gameObject != body.gameObject))
 				{
 					Tuple<BoxCollider, BoxCollider> pair = Tuple.Create(mine, other);
 					bool overlaps = mine.Overlaps(other);
