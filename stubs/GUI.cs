@@ -111,7 +111,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				return (Camera)Engine.Live().Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+				return Engine.Live().Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
 			}
 		}
 	}
