@@ -344,8 +344,7 @@ public class SteeringWheel : MonoBehaviour
 				}
 			}else{
 				steeringAccel = steeringSensitivity;
-				// With sensitivity 1 the cap is 1.2 + 0.01 = 1.21, so steeringAccel equals
-				// sensitivity unless it is larger.
+				// The saved sensitivity (1..200) is capped at 1.2 + 1% of itself, 1.21 to 3.2.
 				float i2 = 1.2f + steeringSensitivity * 0.01f;
 				if(steeringAccel > i2)
 				{
@@ -465,7 +464,7 @@ public class SteeringWheel : MonoBehaviour
 	
 	public virtual void updateSteeringSensitivity()
 	{
-		steeringSensitivity = 1f;
+		steeringSensitivity = (float)PlayerPrefs.GetInt("steeringSensitivity", 100);
 	}
 	
 	public virtual void Update()

@@ -33,6 +33,19 @@ public class LevelTests : GameTest
 		Gas(60);
 	}
 
+	/// <summary>Drags a finger clockwise around the wheel's centre; returns the wheel's angle.</summary>
+	static int Turn()
+	{
+		Input.Down(2, 120, 260);
+		for(int i = 0; i < 40; i++)
+		{
+			float a = i * 0.3f;
+			Input.Move(2, 163 - 60 * (float)System.Math.Cos(a), 307 - 60 * (float)System.Math.Sin(a));
+			Engine.Step();
+		}
+		return Find<SteeringWheel>("SteeringWheel").angle;
+	}
+
 	static float Accel() { return Field<float>(car.GetComponent<Pedals>(), "accel"); }
 
 	[Fact]
@@ -124,18 +137,11 @@ public class LevelTests : GameTest
 		Assert.True(car.position.z < z);
 		Hold(600, 370, 30);
 
-		// A finger dragged clockwise around the wheel's centre, with the gas held.
+		// The wheel turned with the gas held.
 		SteeringWheel wheel = Find<SteeringWheel>("SteeringWheel");
 		Tap(728, 180); // forward again
 		Input.Down(1, 720, 400);
-		Input.Down(2, 120, 260);
-		for(int i = 0; i < 40; i++)
-		{
-			float a = i * 0.3f;
-			Input.Move(2, 163 - 60 * (float)System.Math.Cos(a), 307 - 60 * (float)System.Math.Sin(a));
-			Engine.Step();
-		}
-		Assert.InRange(wheel.angle, 30, 40);
+		Assert.InRange(Turn(), 70, 85);
 		Assert.Equal(wheel.angle, Drawn("default", "texture").angle);
 		Assert.InRange(car.eulerAngles.y, 0.5f, 90);
 	}
@@ -252,6 +258,15 @@ public class LevelTests : GameTest
 		Tap(760, 40);
 		Assert.Equal(65, Camera.main.fov);
 		Assert.False(mirror.renderer.enabled);
+
+		int turned = Turn();
+		Input.Up(2);
+		Engine.Steps(60);
+		Tap(690, 40);
+		Hold(276, 135, 1);
+		Tap(455, 275);
+		Assert.True(Turn() < turned);
+		Input.Up(2);
 
 		Tap(690, 40);
 		Hold(475, 135, 1);
