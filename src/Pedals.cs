@@ -165,7 +165,7 @@ public class Pedals : MonoBehaviour
 			{
 				if(gear == 0)
 				{
-					if(rpm >= -50)
+					if(rpm >= -50 && accel > -maxBackwardAccel)
 					{
 						// Reverse builds at half the forward rate: deltaTime * 30.
 						accel -= backwardAccel * Time.deltaTime * 30;
@@ -220,10 +220,8 @@ public class Pedals : MonoBehaviour
 				int gear = ((Gear)GetComponent(typeof(Gear))).getGear();
 				if(gear == 1)
 				{
-					if(rpm <= 40 + maxForwardAccel * 30)
+					if(rpm <= 40 + maxForwardAccel * 30 && accel < maxForwardAccel)
 					{
-						// Unlike the mouse path, there is no accel < max test here; only the rpm
-						// cap limits growth.
 						accel += forwardAccel * Time.deltaTime * 60;
 					}
 					if(accel < minForwardAccel)
@@ -239,7 +237,7 @@ public class Pedals : MonoBehaviour
 				{
 					if(gear == 0)
 					{
-						if(rpm >= -50)
+						if(rpm >= -50 && accel > -maxBackwardAccel)
 						{
 							accel -= backwardAccel * Time.deltaTime * 30;
 						}

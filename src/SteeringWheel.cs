@@ -387,7 +387,7 @@ public class SteeringWheel : MonoBehaviour
 					float angle2 = getAngle(touchPos.x, touchPos.y);
 					angle = (int)(angle + (startAngle - angle2) * Time.deltaTime * 30);
 					startAngle = angle2;
-					quadrantTouched[getQuadrant((double)(touchPos.x - pivot.x), (double)(pivot.y - touchPos.y - pivot.y))] = true;
+					quadrantTouched[getQuadrant((double)(touchPos.x - pivot.x), (double)(Screen.height - touchPos.y - pivot.y))] = true;
 					steering = true;
 				}
 				else if(touch.phase == TouchPhase.Ended)
@@ -411,7 +411,7 @@ public class SteeringWheel : MonoBehaviour
 	public virtual float getAngle(float xTouch, float yTouch)
 	{
 		float xPos = xTouch - pivot.x;
-		float yPos = size.y - yTouch - pivot.y;
+		float yPos = Screen.height - yTouch - pivot.y;
 		int quadrant = getQuadrant((double)xPos, (double)yPos);
 		if(quadrant == 1)
 		{
@@ -478,6 +478,7 @@ public class SteeringWheel : MonoBehaviour
 			UpdateSettings();
 		}
 		detectSteeringGesture();
+		updateSteering();
 	}
 	
 	/// <summary>
@@ -537,7 +538,6 @@ public class SteeringWheel : MonoBehaviour
 		{
 			return;
 		}
-		updateSteering();
 		// GUI.matrix is saved and restored so the rotation affects only the wheel texture.
 		Matrix4x4 tempMatrix = GUI.matrix;
 		GUIUtility.RotateAroundPivot(angle, pivot);
