@@ -205,10 +205,10 @@ public partial class GameManager : MonoBehaviour {
 	
 	public void Update () {
 		if(!timeIsUp) {
-			// The level completes only with both ends of the spot occupied and the car no longer
-			// turning; linear speed is not checked.
+			// The level completes only with both ends of the spot occupied and the car neither
+			// moving nor turning.
 			if(parkingSpotBack && parkingSpotFront && !crashed) {
-				if(root.rigidbody.angularVelocity.magnitude < 0.001f) {
+				if(root.rigidbody.angularVelocity.magnitude < 0.001f && root.rigidbody.velocity.magnitude < 0.001f) {
 					levelCompleted = true;
 					setBrake (true);
 				}

@@ -7,7 +7,7 @@ public class LevelTests : GameTest
 {
 	static GameManager game { get { return (GameManager)Object.FindObjectOfType(typeof(GameManager)); } }
 
-	static Transform car { get { return GameObject.Find("Car1(Clone)").transform; } }
+	static Transform car { get { return GameObject.Find("Car" + (LevelManager.selectedVehicleIndex + 1) + "(Clone)").transform; } }
 
 	static void Hold(float x, float y, int frames)
 	{
@@ -19,11 +19,13 @@ public class LevelTests : GameTest
 
 	static void Gas(int frames) { Hold(720, 400, frames); }
 
-	/// <summary>Gas, then rolling until the car stands across both ends of the spot.</summary>
+	/// <summary>Gas, rolling until the car nears the middle of the spot, and the brake.</summary>
 	static void Park()
 	{
 		Gas(40);
-		Engine.Steps(120);
+		while(car.position.z < 19.2f)
+			Engine.Step();
+		Hold(600, 370, 30);
 	}
 
 	/// <summary>Turns the car toward the right-hand wall and drives into it.</summary>
@@ -60,11 +62,17 @@ public class LevelTests : GameTest
 		Engine.Steps(61);
 		Assert.Equal(58, game.getTimeLeft());
 
-		Gas(40);
-		Engine.Steps(120);
+		Park();
 		Assert.True(game.isLevelCompleted());
-		Assert.InRange(chosen.position.z, 19.5f, 21);
+		Assert.InRange(chosen.position.z, 19.5f, 20.5f);
 		Assert.Equal(0, chosen.GetComponent<Rigidbody>().velocity.magnitude);
+
+		// Driven straight through the spot, the car is not parked and runs on into the water.
+		Load(4);
+		Gas(40);
+		Engine.Steps(200);
+		Assert.False(game.isLevelCompleted());
+		Assert.True(game.isCrashed());
 	}
 
 	[Fact]
@@ -166,6 +174,18 @@ public class LevelTests : GameTest
 		Tap(728, 180);
 		Gas(1);
 		Assert.Equal(-0.8125f, Accel(), 4);
+
+		// A blocked car keeps its rpm low, and still the gas stays within its range each way.
+		Load(4);
+		car.GetComponent<CarController>().power = 0;
+		Input.Down(1, 720, 400);
+		Engine.Steps(60);
+		Assert.InRange(Accel(), 1.19f, 1.23f);
+		Input.Up(1);
+		Tap(728, 180);
+		Input.Down(1, 720, 400);
+		Engine.Steps(60);
+		Assert.InRange(Accel(), -1.32f, -1.29f);
 	}
 
 	[Fact]
@@ -179,6 +199,12 @@ public class LevelTests : GameTest
 		wheel.angle = -100;
 		Engine.Steps(40);
 		Assert.Equal(0, wheel.angle);
+
+		// OnGUI may run more than once a frame, for layout and repaint; the wheel moves once.
+		wheel.angle = 100;
+		wheel.OnGUI();
+		Engine.Step();
+		Assert.Equal(97, wheel.angle);
 	}
 
 	[Fact]
