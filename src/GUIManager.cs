@@ -58,11 +58,11 @@ public static void resizeGUIItem(float fwidth, float fheight, bool bFullScreen) 
 		
 		else if( width < Screen.width ) {
 
-		 		 float	nratio2 = Screen.width/width;
+		 		 float	nratio = Screen.width/width;
 		 
-				 width 		*= nratio2;
+				 width 		*= nratio;
 		 
-				 height 	*= nratio2;
+				 height 	*= nratio;
 		
 		}
 					

@@ -168,10 +168,10 @@ public partial class GameManager : MonoBehaviour {
 		crashed = true;
 	}
 	
-	public void setSteer (float fangle) {
+	public void setSteer (float fsteer) {
 		if(timeIsUp || levelCompleted || crashed || settingsActive)
 			return;
-		root.SendMessage("setSteer", fangle, SendMessageOptions.DontRequireReceiver);
+		root.SendMessage("setSteer", fsteer, SendMessageOptions.DontRequireReceiver);
 	}
 	
 	public void setAccel (float accel) {

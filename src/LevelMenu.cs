@@ -74,14 +74,14 @@ public class LevelMenu : MonoBehaviour{
 		int maxX = (int)(Screen.width/(GUIManager.width + 1 + wndSpace));
 		int maxY = (int)((Screen.height/(GUIManager.height + 1 + wndSpace))-1);
 		// First level on the page; page 1 gives 0, lifted to 1 since levels start at 1.
-		int um = maxX*rowIndex-maxX;
-		if(um < 1)
-			um = 1;
-		int large = ((maxX-1)*maxY-1) + um;
-		if(large > numLevels)
-			large = numLevels;	
+		int pageFirstLevel = maxX*rowIndex-maxX;
+		if(pageFirstLevel < 1)
+			pageFirstLevel = 1;
+		int pageLastLevel = ((maxX-1)*maxY-1) + pageFirstLevel;
+		if(pageLastLevel > numLevels)
+			pageLastLevel = numLevels;	
 	
-		for (int level = um; level <= large; level++){ 
+		for (int level = pageFirstLevel; level <= pageLastLevel; level++){ 
 			float wndLeft;
 			// Level n is unlocked when its scene n+3 is at most lastlevel; e.g. default 4 opens
 			// only level 1.
@@ -158,7 +158,7 @@ public class LevelMenu : MonoBehaviour{
 		}
 		
 		//change row
-		if(large < numLevels + (um-1)){
+		if(pageLastLevel < numLevels + (pageFirstLevel-1)){
 			GUI.skin = skinPrevLevelRow;
 			GUIManager.resizeGUIItem(80,80, false);
 			if(GUI.Button(new Rect(Screen.width - (GUIManager.width+5), Screen.height/2 - (GUIManager.height/2 + 10), GUIManager.width,GUIManager.height),"")){

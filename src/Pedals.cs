@@ -199,10 +199,10 @@ public class Pedals : MonoBehaviour
 	{
 		bBrake = false;
 		bAccel = false;
-		int i = Input.touchCount;
-		for (int tLoop = 0; tLoop < i; tLoop++)
+		int touchCount = Input.touchCount;
+		for (int i = 0; i < touchCount; i++)
 		{
-			Touch t = Input.GetTouch(tLoop);
+			Touch t = Input.GetTouch(i);
 			if(brakePedal.HitTest(t.position))
 			{
 				bBrake = true;

@@ -19,10 +19,10 @@ public class RotateVehicleAnimation : MonoBehaviour
 	public virtual void Update()
 	{
 		// Angle grows without wrapping; eulerAngles normalises it on assignment.
-		float num = transform.rotation.eulerAngles.y + rotateSpeed * Time.deltaTime * 60;
+		float yAngle = transform.rotation.eulerAngles.y + rotateSpeed * Time.deltaTime * 60;
 		Vector3 eulerAngles = transform.rotation.eulerAngles;
 		Quaternion rotation = transform.rotation;
-		eulerAngles.y = num;
+		eulerAngles.y = yAngle;
 		rotation.eulerAngles = eulerAngles;
 		transform.rotation = rotation;
 	}

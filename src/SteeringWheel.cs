@@ -135,41 +135,41 @@ public class SteeringWheel : MonoBehaviour
 	public virtual void UpdateSettings()
 	{
 		updateTextureSize();
-		Vector2 zero = new Vector2(0, 0);
+		Vector2 anchor = new Vector2(0, 0);
 		AlignmentScreenpoint screenpointToAlign = ScreenpointToAlign;
 		if(screenpointToAlign == AlignmentScreenpoint.TopLeft)
 		{
-			zero = new Vector2(0, 0);
+			anchor = new Vector2(0, 0);
 		}
 		else if(screenpointToAlign == AlignmentScreenpoint.TopMiddle)
 		{
-			zero = new Vector2(Screen.width / 2, 0);
+			anchor = new Vector2(Screen.width / 2, 0);
 		}
 		else if(screenpointToAlign == AlignmentScreenpoint.TopRight)
 		{
-			zero = new Vector2(Screen.width, 0);
+			anchor = new Vector2(Screen.width, 0);
 		}
 		else if(screenpointToAlign == AlignmentScreenpoint.LeftMiddle)
 		{
-			zero = new Vector2(0, Screen.height / 2);
+			anchor = new Vector2(0, Screen.height / 2);
 		}
 		else if(screenpointToAlign == AlignmentScreenpoint.RightMiddle)
 		{
-			zero = new Vector2(Screen.width, Screen.height / 2);
+			anchor = new Vector2(Screen.width, Screen.height / 2);
 		}
 		else if(screenpointToAlign == AlignmentScreenpoint.BottomLeft)
 		{
-			zero = new Vector2(0, Screen.height);
+			anchor = new Vector2(0, Screen.height);
 		}
 		else if(screenpointToAlign == AlignmentScreenpoint.BottomMiddle)
 		{
-			zero = new Vector2(Screen.width / 2, Screen.height);
+			anchor = new Vector2(Screen.width / 2, Screen.height);
 		}
 		else if(screenpointToAlign == AlignmentScreenpoint.BottomRight)
 		{
-			zero = new Vector2(Screen.width, Screen.height);
+			anchor = new Vector2(Screen.width, Screen.height);
 		}
-		pos = zero + relativePosition;
+		pos = anchor + relativePosition;
 		// rect is centred on pos, so pivot comes out equal to pos.
 		rect = new Rect(pos.x - size.x * 0.5f, pos.y - size.y * 0.5f, size.x, size.y);
 		pivot = new Vector2(rect.xMin + rect.width * 0.5f, rect.yMin + rect.height * 0.5f);
@@ -345,10 +345,10 @@ public class SteeringWheel : MonoBehaviour
 			}else{
 				steeringAccel = steeringSensitivity;
 				// The saved sensitivity (1..200) is capped at 1.2 + 1% of itself, 1.21 to 3.2.
-				float i2 = 1.2f + steeringSensitivity * 0.01f;
-				if(steeringAccel > i2)
+				float maxSteeringAccel = 1.2f + steeringSensitivity * 0.01f;
+				if(steeringAccel > maxSteeringAccel)
 				{
-					steeringAccel = i2;
+					steeringAccel = maxSteeringAccel;
 				}
 				steeringSpeed = steeringAccel;
 			}
@@ -384,9 +384,9 @@ public class SteeringWheel : MonoBehaviour
 				}
 				else if(touch.phase == TouchPhase.Moved)
 				{
-					float angle2 = getAngle(touchPos.x, touchPos.y);
-					angle = (int)(angle + (startAngle - angle2) * Time.deltaTime * 30);
-					startAngle = angle2;
+					float currentAngle = getAngle(touchPos.x, touchPos.y);
+					angle = (int)(angle + (startAngle - currentAngle) * Time.deltaTime * 30);
+					startAngle = currentAngle;
 					quadrantTouched[getQuadrant((double)(touchPos.x - pivot.x), (double)(Screen.height - touchPos.y - pivot.y))] = true;
 					steering = true;
 				}
@@ -545,16 +545,16 @@ public class SteeringWheel : MonoBehaviour
 		GUI.matrix = tempMatrix;
 		// 0.004 per degree reaches full lock at 250 degrees; the 540 cap lets the wheel turn
 		// further with no extra steer.
-		float i = angle * 0.004f;
-		if(i > 1f)
+		float steer = angle * 0.004f;
+		if(steer > 1f)
 		{
-			i = 1f;
+			steer = 1f;
 		}
-		else if(i < - 1f)
+		else if(steer < - 1f)
 		{
-			i = - 1f;
+			steer = - 1f;
 		}
-		gameManager.setSteer(i);
+		gameManager.setSteer(steer);
 	}
 	
 }
