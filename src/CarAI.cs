@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public partial class CarAI : MonoBehaviour {
+public class CarAI : MonoBehaviour {
 public float maxForwardAccel = 1.2f;
 public float maxBackwardAccel = 1.3f;
 public float minForwardAccel = 0.8f;
@@ -78,9 +78,7 @@ public virtual void nextWaypoint () {
 	}  
 	else {
 		
-		Vector3 waypointpos;
-		
-		waypointpos = wayPoints[currentWaypoint].position;
+		Vector3 waypointpos = wayPoints[currentWaypoint].position;
 		
 		// The car moves to the next waypoint once it is within 10 units.
 		if((waypointpos-transform.position).magnitude < 10) {
@@ -103,12 +101,10 @@ public virtual void turnToWaypoint () {
 	}
 	
 	
-	Vector3 waypointpos;
-	waypointpos = wayPoints[currentWaypoint].position;
+	Vector3 waypointpos = wayPoints[currentWaypoint].position;
 	
 	if(nextSteerTime < Time.time) {
-		Vector3 nwaypointpos;
-		nwaypointpos = waypointpos;
+		Vector3 nwaypointpos = waypointpos;
 		// Random.Range with ints excludes the max. So the offset is a whole number from -5 to 4,
 		// added to both x and z and redrawn every 2–3 s.
 		nwaypointpos.x = waypointpos.x + randomTargetFactor;
@@ -146,7 +142,7 @@ public virtual void checkCollision () {
 	if(collisionCheckTime > Time.time)
 		return;
 	
-		collisionCheckTime = Time.time+(0.5f);
+		collisionCheckTime = Time.time+0.5f;
 	
 	
 		collision = false;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public partial class GameManager : MonoBehaviour {
+public class GameManager : MonoBehaviour {
 	
 	/// <summary>
 	/// Script handling the ongoing level, logic.

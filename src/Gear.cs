@@ -22,7 +22,7 @@ public class Gear : MonoBehaviour {
 		gearBackward.enabled = false;
 		gearForward.enabled = true;
 		
-		GUIManager.resizeGUIItem((int)realWidth, (int)realHeight, false);
+		GUIManager.resizeGUIItem(realWidth, realHeight, false);
 		
 		// Caps the button at 100 by 160 so it never grows past that on large screens.
 		if(GUIManager.width > 100) {
@@ -109,7 +109,7 @@ public class Gear : MonoBehaviour {
 		// Limits the GameManager lookups and touch checks to one run every 0.01 seconds.
 		gearUpdateTime = Time.time + 0.01f;
 		
-		if((GameManager)FindObjectOfType(typeof(GameManager)) != null
+		if(FindObjectOfType(typeof(GameManager)) != null
 			&& (((GameManager)FindObjectOfType(typeof(GameManager))).isCrashed() || ((GameManager)FindObjectOfType(typeof(GameManager))).isLevelCompleted() || ((GameManager)FindObjectOfType(typeof(GameManager))).isTimeisUp())) {
 		    // Both textures are hidden while the level is over, so no gear can be touched.
 		    gearForward.enabled = false;

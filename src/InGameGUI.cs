@@ -55,7 +55,7 @@ public class InGameGUI : MonoBehaviour{
 		levelBestTime = PlayerPrefs.GetInt("levelbesttime"+(Application.loadedLevel-3), 999);	
 		// Stored as an int on a 1 to 200 slider scale; the 0.01 field initialisers are always
 		// overwritten here.
-		steeringSensitivity = (float)PlayerPrefs.GetInt("steeringSensitivity",100);
+		steeringSensitivity = PlayerPrefs.GetInt("steeringSensitivity",100);
 		prevSteeringSensitivity = steeringSensitivity;		
 		steeringPosX = PlayerPrefs.GetInt("steeringPosX",30);
 		steeringPosY = PlayerPrefs.GetInt("steeringPosY",30);		
@@ -299,8 +299,7 @@ public class InGameGUI : MonoBehaviour{
 			if(nSensitivity == 0)
 				nSensitivity = 1;
 			GUI.Label(new Rect(Screen.width/2-125,100,200,50),"Steering sensitivity("+nSensitivity+"):");
-			Rect rect;
-			rect = new Rect(Screen.width/2-125,120,250,30);			
+			Rect rect = new Rect(Screen.width/2-125,120,250,30);			
 			steeringSensitivity = GUI.HorizontalSlider (rect, steeringSensitivity, 1, 200);
 			
 			// Saves and notifies only when the slider moved, not every frame.
@@ -338,8 +337,7 @@ public class InGameGUI : MonoBehaviour{
 				// Settings state is pushed to the manager, camera and wheel so all of them leave
 				// settings mode together.
 				GetComponent<GameManager>().setSettingsActive(settingsActive);
-				Camera cam = Camera.main;
-				cam.SendMessage("setSettingsActive", settingsActive, SendMessageOptions.DontRequireReceiver);				
+				Camera.main.SendMessage("setSettingsActive", settingsActive, SendMessageOptions.DontRequireReceiver);				
 				GameObject.FindGameObjectWithTag("SteeringWheel").SendMessage("setSettingsActive", settingsActive, SendMessageOptions.DontRequireReceiver);
 			}
 		}

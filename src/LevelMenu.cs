@@ -148,7 +148,7 @@ public class LevelMenu : MonoBehaviour{
 			GUIManager.height = 42;
 		else if(GUIManager.height > 84)
 			GUIManager.height = 84;			
-		if(GUI.Button(new Rect(Screen.width - (GUIManager.width+0), 10, GUIManager.width,GUIManager.height),"")){
+		if(GUI.Button(new Rect(Screen.width - GUIManager.width, 10, GUIManager.width,GUIManager.height),"")){
 			if(loading == false){
 				loading = true;
 				// Scene 3 is free driving, just below level 1.

@@ -136,36 +136,35 @@ public class SteeringWheel : MonoBehaviour
 	{
 		updateTextureSize();
 		Vector2 anchor = new Vector2(0, 0);
-		AlignmentScreenpoint screenpointToAlign = ScreenpointToAlign;
-		if(screenpointToAlign == AlignmentScreenpoint.TopLeft)
+		if(ScreenpointToAlign == AlignmentScreenpoint.TopLeft)
 		{
 			anchor = new Vector2(0, 0);
 		}
-		else if(screenpointToAlign == AlignmentScreenpoint.TopMiddle)
+		else if(ScreenpointToAlign == AlignmentScreenpoint.TopMiddle)
 		{
 			anchor = new Vector2(Screen.width / 2, 0);
 		}
-		else if(screenpointToAlign == AlignmentScreenpoint.TopRight)
+		else if(ScreenpointToAlign == AlignmentScreenpoint.TopRight)
 		{
 			anchor = new Vector2(Screen.width, 0);
 		}
-		else if(screenpointToAlign == AlignmentScreenpoint.LeftMiddle)
+		else if(ScreenpointToAlign == AlignmentScreenpoint.LeftMiddle)
 		{
 			anchor = new Vector2(0, Screen.height / 2);
 		}
-		else if(screenpointToAlign == AlignmentScreenpoint.RightMiddle)
+		else if(ScreenpointToAlign == AlignmentScreenpoint.RightMiddle)
 		{
 			anchor = new Vector2(Screen.width, Screen.height / 2);
 		}
-		else if(screenpointToAlign == AlignmentScreenpoint.BottomLeft)
+		else if(ScreenpointToAlign == AlignmentScreenpoint.BottomLeft)
 		{
 			anchor = new Vector2(0, Screen.height);
 		}
-		else if(screenpointToAlign == AlignmentScreenpoint.BottomMiddle)
+		else if(ScreenpointToAlign == AlignmentScreenpoint.BottomMiddle)
 		{
 			anchor = new Vector2(Screen.width / 2, Screen.height);
 		}
-		else if(screenpointToAlign == AlignmentScreenpoint.BottomRight)
+		else if(ScreenpointToAlign == AlignmentScreenpoint.BottomRight)
 		{
 			anchor = new Vector2(Screen.width, Screen.height);
 		}
@@ -387,7 +386,7 @@ public class SteeringWheel : MonoBehaviour
 					float currentAngle = getAngle(touchPos.x, touchPos.y);
 					angle = (int)(angle + (startAngle - currentAngle) * Time.deltaTime * 30);
 					startAngle = currentAngle;
-					quadrantTouched[getQuadrant((double)(touchPos.x - pivot.x), (double)(Screen.height - touchPos.y - pivot.y))] = true;
+					quadrantTouched[getQuadrant(touchPos.x - pivot.x, Screen.height - touchPos.y - pivot.y)] = true;
 					steering = true;
 				}
 				else if(touch.phase == TouchPhase.Ended)
@@ -412,18 +411,18 @@ public class SteeringWheel : MonoBehaviour
 	{
 		float xPos = xTouch - pivot.x;
 		float yPos = Screen.height - yTouch - pivot.y;
-		int quadrant = getQuadrant((double)xPos, (double)yPos);
+		int quadrant = getQuadrant(xPos, yPos);
 		if(quadrant == 1)
 		{
-			return Mathf.Asin((float)(yPos / hypot((double)xPos, (double)yPos))) * 180 / 3.1415927f;
+			return Mathf.Asin((float)(yPos / hypot(xPos, yPos))) * 180 / 3.1415927f;
 		}
 		if(quadrant == 2 || quadrant == 3)
 		{
-			return 180 - Mathf.Asin((float)(yPos / hypot((double)xPos, (double)yPos))) * 180 / 3.1415927f;
+			return 180 - Mathf.Asin((float)(yPos / hypot(xPos, yPos))) * 180 / 3.1415927f;
 		}
 		if(quadrant == 4)
 		{
-			return 360 + Mathf.Asin((float)(yPos / hypot((double)xPos, (double)yPos))) * 180 / 3.1415927f;
+			return 360 + Mathf.Asin((float)(yPos / hypot(xPos, yPos))) * 180 / 3.1415927f;
 		}
 		return 0;
 	}
@@ -464,7 +463,7 @@ public class SteeringWheel : MonoBehaviour
 	
 	public virtual void updateSteeringSensitivity()
 	{
-		steeringSensitivity = (float)PlayerPrefs.GetInt("steeringSensitivity", 100);
+		steeringSensitivity = PlayerPrefs.GetInt("steeringSensitivity", 100);
 	}
 	
 	public virtual void Update()

@@ -24,9 +24,6 @@ public class VehicleSelect : UnityEngine.MonoBehaviour
 	/// second to slide.
 	/// </summary>
 	private float vehicleSelectTime;
-	public VehicleSelect()
-	{
-	}
 	public virtual void Start()
 	{
 		this.vehicleSelectTime = 0f;
@@ -235,7 +232,7 @@ public class VehicleSelect : UnityEngine.MonoBehaviour
 		// This size is shared by the next and previous buttons, which are drawn at opposite edges,
 		// centred vertically.
 		GUIManager.resizeGUIItem(90f, 90f, false);
-		if (UnityEngine.GUI.Button(new UnityEngine.Rect(((float)UnityEngine.Screen.width) - (GUIManager.width + 5f), ((float)UnityEngine.Screen.height) / 2 - GUIManager.height / 2, GUIManager.width, GUIManager.height), string.Empty))
+		if (UnityEngine.GUI.Button(new UnityEngine.Rect(UnityEngine.Screen.width - (GUIManager.width + 5f), ((float)UnityEngine.Screen.height) / 2 - GUIManager.height / 2, GUIManager.width, GUIManager.height), string.Empty))
 		{
 			// Presses during the one-second slide are ignored.
 			if (!(this.vehicleSelectTime > UnityEngine.Time.time))
@@ -288,7 +285,7 @@ public class VehicleSelect : UnityEngine.MonoBehaviour
 		// The shop button sits in the bottom-right corner at the scaled 90x90 size.
 		UnityEngine.GUI.skin = this.pocketChangeSkin;
 		GUIManager.resizeGUIItem(90, 90, false);
-		if (UnityEngine.GUI.Button(new UnityEngine.Rect(((float)UnityEngine.Screen.width) - GUIManager.width, ((float)UnityEngine.Screen.height) - GUIManager.height, GUIManager.width, GUIManager.height), string.Empty))
+		if (UnityEngine.GUI.Button(new UnityEngine.Rect(UnityEngine.Screen.width - GUIManager.width, UnityEngine.Screen.height - GUIManager.height, GUIManager.width, GUIManager.height), string.Empty))
 		{
 			PocketChangeAndroid.OpenShop();
 		}
