@@ -35,8 +35,8 @@ public class MainMenu : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		// -1 is SleepTimeout.NeverSleep, so the screen stays on while the menu is open.
-		Screen.sleepTimeout = -1;
+		// Keeps the screen on while the menu is open.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		loading = false;
 		loadingTime = 0;
 		quitTimer = 0;

@@ -414,15 +414,15 @@ public class SteeringWheel : MonoBehaviour
 		int quadrant = getQuadrant(xPos, yPos);
 		if(quadrant == 1)
 		{
-			return Mathf.Asin((float)(yPos / hypot(xPos, yPos))) * 180 / 3.1415927f;
+			return Mathf.Asin((float)(yPos / hypot(xPos, yPos))) * 180 / Mathf.PI;
 		}
 		if(quadrant == 2 || quadrant == 3)
 		{
-			return 180 - Mathf.Asin((float)(yPos / hypot(xPos, yPos))) * 180 / 3.1415927f;
+			return 180 - Mathf.Asin((float)(yPos / hypot(xPos, yPos))) * 180 / Mathf.PI;
 		}
 		if(quadrant == 4)
 		{
-			return 360 + Mathf.Asin((float)(yPos / hypot(xPos, yPos))) * 180 / 3.1415927f;
+			return 360 + Mathf.Asin((float)(yPos / hypot(xPos, yPos))) * 180 / Mathf.PI;
 		}
 		return 0;
 	}
